@@ -1,0 +1,438 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace soundm_s;
+
+public class FSave : Form
+{
+    public unsafe CWave* m_cWave;
+    public unsafe CWave* m_cWave2;
+    public bool bRegisterd;
+
+    private GroupBox grpSamplesPerSec;
+    private RadioButton radSPS11025;
+    private RadioButton radSPS44100;
+    private RadioButton radSPS22050;
+    private GroupBox grpBitsPerSample;
+    private RadioButton radBPS16Bit;
+    private RadioButton radBPS8Bit;
+    private GroupBox grpChannels;
+    private RadioButton radC2Ch;
+    private RadioButton radC1Ch;
+    private TextBox txtFileName;
+    private Button btnBrowse;
+    private Button btnSave;
+    private Button btnClose;
+    private Label label1;
+    private SaveFileDialog dlgSave;
+    private System.ComponentModel.Container components;
+
+    public unsafe FSave()
+    {
+        InitializeComponent();
+        // The 68 bytes are the buffer for the CWave block; offset 20 holds a buffer handle that
+        // must start at zero, because close and save free it whenever it is nonzero.
+        CWave* wave = (CWave*)Module1.@new(68u);
+        if (wave != null)
+        {
+            *(int*)((nint)wave + 20) = 0;
+        }
+
+        m_cWave2 = wave;
+    }
+
+    private void DisposeComponents()
+    {
+        System.ComponentModel.Container container = components;
+        if (container != null)
+        {
+            ((IDisposable)container).Dispose();
+        }
+    }
+
+    private void InitializeComponent()
+    {
+        grpSamplesPerSec = new GroupBox();
+        radSPS44100 = new RadioButton();
+        radSPS22050 = new RadioButton();
+        radSPS11025 = new RadioButton();
+        grpBitsPerSample = new GroupBox();
+        radBPS16Bit = new RadioButton();
+        radBPS8Bit = new RadioButton();
+        grpChannels = new GroupBox();
+        radC2Ch = new RadioButton();
+        radC1Ch = new RadioButton();
+        txtFileName = new TextBox();
+        btnBrowse = new Button();
+        btnSave = new Button();
+        btnClose = new Button();
+        label1 = new Label();
+        dlgSave = new SaveFileDialog();
+        grpSamplesPerSec.SuspendLayout();
+        grpBitsPerSample.SuspendLayout();
+        grpChannels.SuspendLayout();
+        SuspendLayout();
+        grpSamplesPerSec.Controls.Add(radSPS44100);
+        grpSamplesPerSec.Controls.Add(radSPS22050);
+        grpSamplesPerSec.Controls.Add(radSPS11025);
+        Point location = new Point(12, 12);
+        grpSamplesPerSec.Location = location;
+        grpSamplesPerSec.Name = "grpSamplesPerSec";
+        Size size = new Size(139, 91);
+        grpSamplesPerSec.Size = size;
+        grpSamplesPerSec.TabIndex = 0;
+        grpSamplesPerSec.TabStop = false;
+        grpSamplesPerSec.Text = "サンプリング周波数";
+        radSPS44100.AutoSize = true;
+        Point location2 = new Point(6, 62);
+        radSPS44100.Location = location2;
+        radSPS44100.Name = "radSPS44100";
+        Size size2 = new Size(66, 16);
+        radSPS44100.Size = size2;
+        radSPS44100.TabIndex = 2;
+        radSPS44100.TabStop = true;
+        radSPS44100.Text = "44100Hz";
+        radSPS44100.UseVisualStyleBackColor = true;
+        radSPS22050.AutoSize = true;
+        Point location3 = new Point(6, 40);
+        radSPS22050.Location = location3;
+        radSPS22050.Name = "radSPS22050";
+        Size size3 = new Size(66, 16);
+        radSPS22050.Size = size3;
+        radSPS22050.TabIndex = 1;
+        radSPS22050.TabStop = true;
+        radSPS22050.Text = "22050Hz";
+        radSPS22050.UseVisualStyleBackColor = true;
+        radSPS11025.AutoSize = true;
+        Point location4 = new Point(6, 18);
+        radSPS11025.Location = location4;
+        radSPS11025.Name = "radSPS11025";
+        Size size4 = new Size(66, 16);
+        radSPS11025.Size = size4;
+        radSPS11025.TabIndex = 0;
+        radSPS11025.TabStop = true;
+        radSPS11025.Text = "11025Hz";
+        radSPS11025.UseVisualStyleBackColor = true;
+        grpBitsPerSample.Controls.Add(radBPS16Bit);
+        grpBitsPerSample.Controls.Add(radBPS8Bit);
+        Point location5 = new Point(157, 12);
+        grpBitsPerSample.Location = location5;
+        grpBitsPerSample.Name = "grpBitsPerSample";
+        Size size5 = new Size(82, 91);
+        grpBitsPerSample.Size = size5;
+        grpBitsPerSample.TabIndex = 1;
+        grpBitsPerSample.TabStop = false;
+        grpBitsPerSample.Text = "ビット数";
+        radBPS16Bit.AutoSize = true;
+        Point location6 = new Point(7, 40);
+        radBPS16Bit.Location = location6;
+        radBPS16Bit.Name = "radBPS16Bit";
+        Size size6 = new Size(50, 16);
+        radBPS16Bit.Size = size6;
+        radBPS16Bit.TabIndex = 1;
+        radBPS16Bit.TabStop = true;
+        radBPS16Bit.Text = "16Bit";
+        radBPS16Bit.UseVisualStyleBackColor = true;
+        radBPS8Bit.AutoSize = true;
+        Point location7 = new Point(7, 18);
+        radBPS8Bit.Location = location7;
+        radBPS8Bit.Name = "radBPS8Bit";
+        Size size7 = new Size(44, 16);
+        radBPS8Bit.Size = size7;
+        radBPS8Bit.TabIndex = 0;
+        radBPS8Bit.TabStop = true;
+        radBPS8Bit.Text = "8Bit";
+        radBPS8Bit.UseVisualStyleBackColor = true;
+        grpChannels.Controls.Add(radC2Ch);
+        grpChannels.Controls.Add(radC1Ch);
+        Point location8 = new Point(246, 13);
+        grpChannels.Location = location8;
+        grpChannels.Name = "grpChannels";
+        Size size8 = new Size(116, 90);
+        grpChannels.Size = size8;
+        grpChannels.TabIndex = 2;
+        grpChannels.TabStop = false;
+        grpChannels.Text = "チャンネル数";
+        radC2Ch.AutoSize = true;
+        Point location9 = new Point(6, 39);
+        radC2Ch.Location = location9;
+        radC2Ch.Name = "radC2Ch";
+        Size size9 = new Size(89, 16);
+        radC2Ch.Size = size9;
+        radC2Ch.TabIndex = 1;
+        radC2Ch.TabStop = true;
+        radC2Ch.Text = "2ch (ステレオ)";
+        radC2Ch.UseVisualStyleBackColor = true;
+        radC1Ch.AutoSize = true;
+        Point location10 = new Point(6, 18);
+        radC1Ch.Location = location10;
+        radC1Ch.Name = "radC1Ch";
+        Size size10 = new Size(88, 16);
+        radC1Ch.Size = size10;
+        radC1Ch.TabIndex = 0;
+        radC1Ch.TabStop = true;
+        radC1Ch.Text = "1ch (モノラル)";
+        radC1Ch.UseVisualStyleBackColor = true;
+        Point location11 = new Point(12, 121);
+        txtFileName.Location = location11;
+        txtFileName.Name = "txtFileName";
+        Size size11 = new Size(350, 19);
+        txtFileName.Size = size11;
+        txtFileName.TabIndex = 3;
+        Point location12 = new Point(368, 119);
+        btnBrowse.Location = location12;
+        btnBrowse.Name = "btnBrowse";
+        Size size12 = new Size(75, 23);
+        btnBrowse.Size = size12;
+        btnBrowse.TabIndex = 4;
+        btnBrowse.Text = "参照(&B)";
+        btnBrowse.UseVisualStyleBackColor = true;
+        btnBrowse.Click += btnBrowse_Click;
+        btnSave.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
+        Point location13 = new Point(12, 156);
+        btnSave.Location = location13;
+        btnSave.Name = "btnSave";
+        Size size13 = new Size(75, 23);
+        btnSave.Size = size13;
+        btnSave.TabIndex = 5;
+        btnSave.Text = "書き出し(&E)";
+        btnSave.UseVisualStyleBackColor = true;
+        btnSave.Click += btnSave_Click;
+        btnClose.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
+        Point location14 = new Point(368, 156);
+        btnClose.Location = location14;
+        btnClose.Name = "btnClose";
+        Size size14 = new Size(75, 23);
+        btnClose.Size = size14;
+        btnClose.TabIndex = 6;
+        btnClose.Text = "閉じる(&X)";
+        btnClose.UseVisualStyleBackColor = true;
+        btnClose.Click += btnClose_Click;
+        label1.AutoSize = true;
+        Point location15 = new Point(12, 106);
+        label1.Location = location15;
+        label1.Name = "label1";
+        Size size15 = new Size(51, 12);
+        label1.Size = size15;
+        label1.TabIndex = 7;
+        label1.Text = "ファイル名";
+        SizeF autoScaleDimensions = new SizeF(6f, 12f);
+        this.AutoScaleDimensions = autoScaleDimensions;
+        AutoScaleMode = AutoScaleMode.Font;
+        Size clientSize = new Size(451, 191);
+        ClientSize = clientSize;
+        Controls.Add(label1);
+        Controls.Add(btnClose);
+        Controls.Add(btnSave);
+        Controls.Add(btnBrowse);
+        Controls.Add(txtFileName);
+        Controls.Add(grpChannels);
+        Controls.Add(grpBitsPerSample);
+        Controls.Add(grpSamplesPerSec);
+        FormBorderStyle = FormBorderStyle.FixedDialog;
+        MaximizeBox = false;
+        MinimizeBox = false;
+        Name = "FSave";
+        StartPosition = FormStartPosition.CenterParent;
+        Text = "サウンドの書き出し";
+        Load += FSave_Load;
+        grpSamplesPerSec.ResumeLayout(false);
+        grpSamplesPerSec.PerformLayout();
+        grpBitsPerSample.ResumeLayout(false);
+        grpBitsPerSample.PerformLayout();
+        grpChannels.ResumeLayout(false);
+        grpChannels.PerformLayout();
+        ResumeLayout(false);
+        PerformLayout();
+    }
+
+    private void FSave_Load(object sender, EventArgs e)
+    {
+        // Defaults are 44100 Hz, 16-bit and stereo, the same as the source rate.
+        radSPS11025.Checked = false;
+        radSPS22050.Checked = false;
+        radSPS44100.Checked = true;
+        radBPS8Bit.Checked = false;
+        radBPS16Bit.Checked = true;
+        radC1Ch.Checked = false;
+        radC2Ch.Checked = true;
+    }
+
+    private unsafe void btnClose_Click(object sender, EventArgs e)
+    {
+        CWave* wave = m_cWave2;
+        // Releases the buffer from the last export, then zeroes the field so a later close or save
+        // does not free it a second time.
+        uint buffer = (uint)(*(int*)((nint)wave + 20));
+        if (buffer != 0)
+        {
+            Module1.free(buffer);
+            *(int*)((nint)wave + 20) = 0;
+        }
+
+        Close();
+    }
+
+    private void btnBrowse_Click(object sender, EventArgs e)
+    {
+        dlgSave.Filter = "非圧縮PCMファイル(*.wav)|*.wav";
+        dlgSave.Title = "書き出しファイル名";
+        // The dialog result is ignored; after Cancel, FileName keeps its earlier value, which may
+        // be empty.
+        dlgSave.ShowDialog();
+        txtFileName.Text = dlgSave.FileName;
+    }
+
+    private unsafe void btnSave_Click(object sender, EventArgs e)
+    {
+        // Export is blocked until registered; the file name is not checked in that case.
+        if (!bRegisterd)
+        {
+            MessageBox.Show("本ソフトウェアはシェアウェアです。送金するまでは書き出しできません。", "シェアウェアについて", MessageBoxButtons.OK,
+                MessageBoxIcon.Exclamation);
+        }
+        else
+        {
+            // A blank or whitespace-only name makes the click do nothing, with no message.
+            if (!(txtFileName.Text.Trim() == ""))
+            {
+                int samplesPerSec = 0;
+                if (radSPS11025.Checked)
+                {
+                    samplesPerSec = 11025;
+                }
+                else if (radSPS22050.Checked)
+                {
+                    samplesPerSec = 22050;
+                }
+                else if (radSPS44100.Checked)
+                {
+                    samplesPerSec = 44100;
+                }
+
+                int bitsPerSample = 0;
+                if (radBPS8Bit.Checked)
+                {
+                    bitsPerSample = 8;
+                }
+                else if (radBPS16Bit.Checked)
+                {
+                    bitsPerSample = 16;
+                }
+
+                int channels = 0;
+                if (radC1Ch.Checked)
+                {
+                    channels = 1;
+                }
+                else if (radC2Ch.Checked)
+                {
+                    channels = 2;
+                }
+
+                CWave* ptr = m_cWave2;
+                // The previous export's buffer is freed before em formats the block again, so
+                // repeated exports do not hold on to old data.
+                uint buffer = (uint)(*(int*)((nint)ptr + 20));
+                if (buffer != 0)
+                {
+                    Module1.free(buffer);
+                    *(int*)((nint)ptr + 20) = 0;
+                }
+
+                Module1.em(m_cWave2, (uint)samplesPerSec, (ushort)bitsPerSample, (ushort)channels);
+                switch (samplesPerSec)
+                {
+                    case 44100:
+                    {
+                        CWave* source = m_cWave;
+                        // Frame count is the source byte count at offset 24 divided by the ushort
+                        // at offset 12; e.g. 1,764,000 bytes / 4 = 441,000 frames. A zero value at
+                        // offset 12 throws DivideByZeroException.
+                        Module1.eo(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)));
+                        int index = 0;
+                        while (index < (int)((uint)(*(int*)((nint)m_cWave + 24)) / *(ushort*)((nint)m_cWave + 12)))
+                        {
+                            // Both channels 1 and 2 are copied even when mono was chosen, so the
+                            // channel argument must be valid for the source and destination
+                            // layouts.
+                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, index, 1), 1);
+                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, index, 2), 2);
+                            index++;
+                        }
+
+                        break;
+                    }
+                    case 22050:
+                    {
+                        CWave* source = m_cWave;
+                        // Keeping every second frame halves the frame count; e.g. 441,000 source
+                        // frames give 220,500 at 22050 Hz. No filtering is applied before dropping
+                        // frames.
+                        Module1.eo(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)) / 2);
+                        int index = 0;
+                        int sourceIndex = 0;
+                        while (index < (int)((uint)(*(int*)((nint)m_cWave + 24)) / *(ushort*)((nint)m_cWave + 12)) / 2)
+                        {
+                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, sourceIndex, 1), 1);
+                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, sourceIndex, 2), 2);
+                            index++;
+                            // Source index advances by the rate ratio 44100/22050 = 2, so the last
+                            // read is at 2*(n/2 - 1), always within the source.
+                            sourceIndex += 2;
+                        }
+
+                        break;
+                    }
+                    // Reached for 11025 Hz, and also if no rate button is checked (samplesPerSec
+                    // 0), in which case the header gets rate 0 while data is still thinned by
+                    // four.
+                    default:
+                    {
+                        CWave* source = m_cWave;
+                        // Integer division drops up to three trailing frames; e.g. 441,003 frames
+                        // give 110,750 output frames.
+                        Module1.eo(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)) / 4);
+                        int index = 0;
+                        int sourceIndex = 0;
+                        while (index < (int)((uint)(*(int*)((nint)m_cWave + 24)) / *(ushort*)((nint)m_cWave + 12)) / 4)
+                        {
+                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, sourceIndex, 1), 1);
+                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, sourceIndex, 2), 2);
+                            index++;
+                            sourceIndex += 4;
+                        }
+
+                        break;
+                    }
+                }
+
+                // The name is passed as an ANSI string, so characters outside the system code page
+                // are lost. The HGlobal block is never freed here.
+                IntPtr intPtr = Marshal.StringToHGlobalAnsi(txtFileName.Text);
+                Module1.ew(m_cWave2, (sbyte*)(void*)intPtr);
+                MessageBox.Show("書き出し処理が完了しました。", "サウンドの書き出し", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+        }
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            try
+            {
+                DisposeComponents();
+                return;
+            }
+            finally
+            {
+                base.Dispose(true);
+            }
+        }
+
+        base.Dispose(false);
+    }
+}
