@@ -34,7 +34,7 @@ public class FSave : Form
         InitializeComponent();
         // The 68 bytes are the buffer for the CWave block; offset 20 holds a buffer handle that
         // must start at zero, because close and save free it whenever it is nonzero.
-        CWave* wave = (CWave*)Module1.@new(68u);
+        CWave* wave = (CWave*)NativeWave.New(68u);
         if (wave != null)
         {
             *(int*)((nint)wave + 20) = 0;
@@ -268,7 +268,7 @@ public class FSave : Form
         uint buffer = (uint)(*(int*)((nint)wave + 20));
         if (buffer != 0)
         {
-            Module1.free(buffer);
+            NativeWave.Free(buffer);
             *(int*)((nint)wave + 20) = 0;
         }
 
@@ -333,16 +333,16 @@ public class FSave : Form
                 }
 
                 CWave* ptr = m_cWave2;
-                // The previous export's buffer is freed before em formats the block again, so
+                // The previous export's buffer is freed before Format formats the block again, so
                 // repeated exports do not hold on to old data.
                 uint buffer = (uint)(*(int*)((nint)ptr + 20));
                 if (buffer != 0)
                 {
-                    Module1.free(buffer);
+                    NativeWave.Free(buffer);
                     *(int*)((nint)ptr + 20) = 0;
                 }
 
-                Module1.em(m_cWave2, (uint)samplesPerSec, (ushort)bitsPerSample, (ushort)channels);
+                NativeWave.Format(m_cWave2, (uint)samplesPerSec, (ushort)bitsPerSample, (ushort)channels);
                 switch (samplesPerSec)
                 {
                     case 44100:
@@ -351,15 +351,15 @@ public class FSave : Form
                         // Frame count is the source byte count at offset 24 divided by the ushort
                         // at offset 12; e.g. 1,764,000 bytes / 4 = 441,000 frames. A zero value at
                         // offset 12 throws DivideByZeroException.
-                        Module1.eo(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)));
+                        NativeWave.Alloc(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)));
                         int index = 0;
                         while (index < (int)((uint)(*(int*)((nint)m_cWave + 24)) / *(ushort*)((nint)m_cWave + 12)))
                         {
                             // Both channels 1 and 2 are copied even when mono was chosen, so the
                             // channel argument must be valid for the source and destination
                             // layouts.
-                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, index, 1), 1);
-                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, index, 2), 2);
+                            NativeWave.SetSample(m_cWave2, (uint)index, NativeWave.GetSample(m_cWave, index, 1), 1);
+                            NativeWave.SetSample(m_cWave2, (uint)index, NativeWave.GetSample(m_cWave, index, 2), 2);
                             index++;
                         }
 
@@ -371,13 +371,13 @@ public class FSave : Form
                         // Keeping every second frame halves the frame count; e.g. 441,000 source
                         // frames give 220,500 at 22050 Hz. No filtering is applied before dropping
                         // frames.
-                        Module1.eo(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)) / 2);
+                        NativeWave.Alloc(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)) / 2);
                         int index = 0;
                         int sourceIndex = 0;
                         while (index < (int)((uint)(*(int*)((nint)m_cWave + 24)) / *(ushort*)((nint)m_cWave + 12)) / 2)
                         {
-                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, sourceIndex, 1), 1);
-                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, sourceIndex, 2), 2);
+                            NativeWave.SetSample(m_cWave2, (uint)index, NativeWave.GetSample(m_cWave, sourceIndex, 1), 1);
+                            NativeWave.SetSample(m_cWave2, (uint)index, NativeWave.GetSample(m_cWave, sourceIndex, 2), 2);
                             index++;
                             // Source index advances by the rate ratio 44100/22050 = 2, so the last
                             // read is at 2*(n/2 - 1), always within the source.
@@ -394,13 +394,13 @@ public class FSave : Form
                         CWave* source = m_cWave;
                         // Integer division drops up to three trailing frames; e.g. 441,003 frames
                         // give 110,750 output frames.
-                        Module1.eo(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)) / 4);
+                        NativeWave.Alloc(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)) / 4);
                         int index = 0;
                         int sourceIndex = 0;
                         while (index < (int)((uint)(*(int*)((nint)m_cWave + 24)) / *(ushort*)((nint)m_cWave + 12)) / 4)
                         {
-                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, sourceIndex, 1), 1);
-                            Module1.eq(m_cWave2, (uint)index, Module1.eu(m_cWave, sourceIndex, 2), 2);
+                            NativeWave.SetSample(m_cWave2, (uint)index, NativeWave.GetSample(m_cWave, sourceIndex, 1), 1);
+                            NativeWave.SetSample(m_cWave2, (uint)index, NativeWave.GetSample(m_cWave, sourceIndex, 2), 2);
                             index++;
                             sourceIndex += 4;
                         }
@@ -412,7 +412,7 @@ public class FSave : Form
                 // The name is passed as an ANSI string, so characters outside the system code page
                 // are lost. The HGlobal block is never freed here.
                 IntPtr intPtr = Marshal.StringToHGlobalAnsi(txtFileName.Text);
-                Module1.ew(m_cWave2, (sbyte*)(void*)intPtr);
+                NativeWave.Write(m_cWave2, (sbyte*)(void*)intPtr);
                 MessageBox.Show("書き出し処理が完了しました。", "サウンドの書き出し", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
         }
