@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.IO;
@@ -155,14 +156,137 @@ public class CDSound
 
 		for (int i = 0 ; i < m_acDOSC.Count ; i++){
 			CDOSC	cDOSC = (CDOSC)m_acDOSC[i];
-			// Clears m_bAddFlag on every oscillator as a side effect, not just the matching one.
-			cDOSC.m_bAddFlag = false;
 			if (cDOSC.m_nID == nID){
+				cDOSC.m_bAddFlag = false;
 				cRet = cDOSC.m_cWave;
 			}
 		}
 
 		return	cRet;
+	}
+
+	/// <summary>
+	/// Builds m_cWave (44100 Hz, 16 bit, stereo) from the oscillators in list order: each makes its
+	/// own sound in m_cWave2, combines it with its input oscillator's m_cWave into its m_cWave, and
+	/// is mixed into the sound unless another oscillator took it as its input.
+	/// </summary>
+	public unsafe void MakeSound()
+	{
+		const int	SPS = 44100;
+		int		cnt,nFrame,nCh;
+		int		nFrames;
+		int		nOwn,nIn,nValue;
+		CDOSC	cDOSC;
+		CWave *	cIn;
+
+		ClearSound();
+
+		nFrames = 0;
+		for (cnt = 0 ; cnt < m_acDOSC.Count ; cnt++){
+			cDOSC = (CDOSC)m_acDOSC[cnt];
+			nFrames = Math.Max(nFrames,(int)((long)(cDOSC.m_nStart + cDOSC.m_nLength) * SPS / 1000));
+		}
+		NativeWave.Format(m_cWave,SPS,16,2);
+		NativeWave.Alloc(m_cWave,nFrames);
+
+		for (cnt = 0 ; cnt < m_acDOSC.Count ; cnt++){
+			cDOSC = (CDOSC)m_acDOSC[cnt];
+			cDOSC.m_bAddFlag = true;
+			NativeWave.Format(cDOSC.m_cWave2,SPS,16,2);
+			NativeWave.Alloc(cDOSC.m_cWave2,nFrames);
+			NativeWave.Format(cDOSC.m_cWave,SPS,16,2);
+			NativeWave.Alloc(cDOSC.m_cWave,nFrames);
+			cDOSC.m_lLength = (int)((long)cDOSC.m_nLength * SPS / 1000);
+			MakeOSCSound(cDOSC,Math.Max(0,(int)((long)cDOSC.m_nStart * SPS / 1000)),SPS);
+
+			// An ID of 0 (silence) or one not in the list finds no input: a plain copy.
+			cIn = GetWaveFromID(cDOSC.m_nInputObjID);
+			for (nFrame = 0 ; nFrame < nFrames ; nFrame++){
+				for (nCh = 1 ; nCh <= 2 ; nCh++){
+					nValue = nOwn = NativeWave.GetSample(cDOSC.m_cWave2,nFrame,nCh);
+					if (cIn != null){
+						nIn = NativeWave.GetSample(cIn,nFrame,nCh);
+						switch (cDOSC.m_nCalcMode){
+						case 0:		// add
+							nValue = nOwn + nIn;
+							break;
+						case 1:		// multiply
+							nValue = nOwn * nIn / 32768;
+							break;
+						case 2:		// distort
+							nValue = Math.Max(-Math.Abs(nIn),Math.Min(Math.Abs(nIn),nOwn));
+							break;
+						}
+					}
+					NativeWave.SetSample(cDOSC.m_cWave,(uint)nFrame,nValue,nCh);
+				}
+			}
+		}
+
+		for (cnt = 0 ; cnt < m_acDOSC.Count ; cnt++){
+			cDOSC = (CDOSC)m_acDOSC[cnt];
+			if (cDOSC.m_bAddFlag){
+				cDOSC.AddSound(m_cWave);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Writes the oscillator's own sound into its m_cWave2 from nStart for m_lLength frames; each
+	/// curve spans those frames, 480 columns.
+	/// </summary>
+	unsafe void MakeOSCSound(CDOSC cDOSC,int nStart,int nSPS)
+	{
+		Random	rnd = new Random();
+		double	dPhase = 0;
+		double	dFilter = 0;
+		double	dWave = 0;
+		double	dDuty,dLevel;
+		int		nHold = 0;
+		int		nCol,nPan;
+
+		for (int i = 0 ; i < cDOSC.m_lLength ; i++){
+			nCol = (int)((long)i * 480 / cDOSC.m_lLength);
+
+			switch (cDOSC.m_nCat){
+			case 0:		// sine
+				dWave = Math.Sin(2 * Math.PI * dPhase);
+				break;
+			case 1:		// triangle
+				dWave = dPhase < 0.25 ? 4 * dPhase : dPhase < 0.75 ? 2 - 4 * dPhase : 4 * dPhase - 4;
+				break;
+			case 2:		// sawtooth
+				dWave = 2 * dPhase - 1;
+				break;
+			case 3:		// square, its duty moved by the PWM sine
+				dDuty = (cDOSC.m_nPWidth + cDOSC.m_nPWMDepth * Math.Sin(2 * Math.PI * i * 1000 / ((double)cDOSC.m_nPWMSpeed * nSPS))) / 100;
+				dWave = dPhase < dDuty ? 1 : -1;
+				break;
+			case 4:		// noise: a random level held for MinPW..MaxPW frames
+				if (nHold <= 0){
+					dWave = rnd.NextDouble() * 2 - 1;
+					nHold = rnd.Next(Math.Min(cDOSC.m_nMinPW,cDOSC.m_nMaxPW),Math.Max(cDOSC.m_nMinPW,cDOSC.m_nMaxPW) + 1);
+				}
+				nHold--;
+				break;
+			case 5:		// free wave: one cycle of the wave curve
+				dWave = cDOSC.m_cGWave.m_anValues[(int)(dPhase * 480)] / 100.0;
+				break;
+			}
+			if (cDOSC.m_nCat != 4){
+				dPhase += cDOSC.m_nFreq * cDOSC.GetSpd(cDOSC.m_cGPitch.m_anValues[nCol]) / nSPS;
+				dPhase -= Math.Floor(dPhase);
+			}
+
+			// one-pole low-pass: 100 passes the wave unchanged
+			dFilter += (dWave - dFilter) * cDOSC.m_cGFilter.m_anValues[nCol] / 100;
+			dLevel = dFilter * 32767 * cDOSC.m_nVolume / 100 * cDOSC.m_cGVolume.m_anValues[nCol] / 100;
+
+			// pan: -100 silences the right channel, 100 the left one
+			nPan = cDOSC.m_cGPan.m_anValues[nCol];
+			NativeWave.SetSample(cDOSC.m_cWave2,(uint)(nStart + i),(int)(dLevel * Math.Min(100,100 - nPan) / 100),1);
+			NativeWave.SetSample(cDOSC.m_cWave2,(uint)(nStart + i),(int)(dLevel * Math.Min(100,100 + nPan) / 100),2);
+		}
 	}
 
 	/// <summary>
