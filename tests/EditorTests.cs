@@ -6,18 +6,10 @@ using Xunit;
 
 public class EditorTests
 {
-	static FOSC Editor(int nCat)
-	{
-		CDSound s = new CDSound();
-		FOSC f = new FOSC { m_szSndName = s.m_szName, m_cDSound = s, m_cDOSC = s.GetDOSC(s.AddOSC(nCat, "osc")) };
-		f.Show();
-		return f;
-	}
-
 	[Fact]
 	public void FieldsWriteTheOscillator()
 	{
-		using (FOSC f = Editor(0))
+		using (FOSC f = Ui.Editor(0))
 		{
 			Assert.Null(Ui.Enter(f, "txtFreq", "880"));
 			Assert.Equal(880, f.m_cDOSC.m_nFreq);
@@ -32,7 +24,7 @@ public class EditorTests
 	[Fact]
 	public void ControlsAreEnabledByCategory()
 	{
-		using (FOSC f = Editor(4))
+		using (FOSC f = Ui.Editor(4))
 		{
 			Assert.False(Ui.Get<TextBox>(f, "txtFreq").Enabled);
 			Assert.Equal("", Ui.Get<TextBox>(f, "txtFreq").Text);
@@ -42,7 +34,7 @@ public class EditorTests
 			Assert.False(Ui.Get<TextBox>(f, "txtPWidth").Enabled);
 			Assert.Equal(1, f.m_nSelectedGraph);
 		}
-		using (FOSC f = Editor(3))
+		using (FOSC f = Ui.Editor(3))
 		{
 			Assert.True(Ui.Get<TextBox>(f, "txtPWidth").Enabled);
 			Assert.False(Ui.Get<TextBox>(f, "txtMinPW").Enabled);
@@ -54,7 +46,7 @@ public class EditorTests
 	[Fact]
 	public void CurveTabsSelectTheirCurve()
 	{
-		using (FOSC f = Editor(0))
+		using (FOSC f = Ui.Editor(0))
 		{
 			Ui.Call(f, "lblPanG_Click");
 			Assert.Equal(3, f.m_nSelectedGraph);
@@ -67,7 +59,7 @@ public class EditorTests
 	[Fact]
 	public void DraggingTheMouseDrawsAStraightLine()
 	{
-		using (FOSC f = Editor(0))
+		using (FOSC f = Ui.Editor(0))
 		{
 			Ui.Call(f, "lblVolumeG_Click");
 			Ui.Call(f, "pnlGraph_MouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 200, 0));

@@ -4,20 +4,10 @@ using Xunit;
 
 public class PlayTests
 {
-	static FOSC Editor(int nLength)
-	{
-		CDSound s = new CDSound();
-		CDOSC o = s.GetDOSC(s.AddOSC(0, "sine"));
-		o.m_nLength = nLength;
-		FOSC f = new FOSC { m_szSndName = s.m_szName, m_cDSound = s, m_cDOSC = o };
-		f.Show();
-		return f;
-	}
-
 	[Fact]
 	public unsafe void PlayEndsWithTheDoneMessage()
 	{
-		using (FOSC f = Editor(200))
+		using (FOSC f = Ui.Editor(0, 200))
 		{
 			Ui.Call(f, "btnPlay_Click");
 			Assert.Equal(1, f.m_cDSound.m_cWave->Playing);
@@ -31,7 +21,7 @@ public class PlayTests
 	[Fact]
 	public unsafe void StopEndsPlaying()
 	{
-		using (FOSC f = Editor(10000))
+		using (FOSC f = Ui.Editor(0, 10000))
 		{
 			Ui.Call(f, "btnPlay_Click");
 			Ui.Call(f, "btnStop_Click");
@@ -44,7 +34,7 @@ public class PlayTests
 	[Fact]
 	public unsafe void AnEmptySoundDoesNotPlay()
 	{
-		using (FOSC f = Editor(-1))
+		using (FOSC f = Ui.Editor(0, -1))
 		{
 			Ui.Call(f, "btnPlay_Click");
 			Assert.Equal(0, f.m_cDSound.m_cWave->Playing);

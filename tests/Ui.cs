@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
+using soundm_s;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,6 +19,17 @@ static class Ui
 
 	public static void Call(object o, string handler, EventArgs e = null) =>
 		o.GetType().GetMethod(handler, ANY).Invoke(o, new object[] { null, e ?? EventArgs.Empty });
+
+	/// <summary>The editor window, shown, for a new oscillator of a new sound.</summary>
+	public static FOSC Editor(int nCat, int nLength = 1000)
+	{
+		CDSound s = new CDSound();
+		CDOSC o = s.GetDOSC(s.AddOSC(nCat, "osc"));
+		o.m_nLength = nLength;
+		FOSC f = new FOSC { m_szSndName = s.m_szName, m_cDSound = s, m_cDOSC = o };
+		f.Show();
+		return f;
+	}
 
 	/// <summary>Types into a text box and leaves it; returns the caption of the message box shown, if any.</summary>
 	public static string Enter(Form f, string box, string text)
