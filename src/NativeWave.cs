@@ -71,6 +71,14 @@ public static class NativeWave
 	}
 
 	/// <summary>
+	/// Byte offset of a frame's channel (1 or 2) in the sample data.
+	/// </summary>
+	static unsafe int GetPos(CWave * cWave,int nFrame,int nChannel)
+	{
+		return	nFrame * cWave->nBlockAlign + (nChannel - 1) * cWave->wBitsPerSample / 8;
+	}
+
+	/// <summary>
 	/// Channel 1 or 2 of a frame; 0 for a channel that the block lacks.
 	/// </summary>
 	public static unsafe int GetSample(CWave * cWave,int nFrame,int nChannel)
@@ -79,7 +87,7 @@ public static class NativeWave
 			return	0;
 		}
 		byte[]	abData = GetData(cWave);
-		int		nPos = nFrame * cWave->nBlockAlign + (nChannel - 1) * cWave->wBitsPerSample / 8;
+		int		nPos = GetPos(cWave,nFrame,nChannel);
 
 		if (cWave->wBitsPerSample == 8){
 			return	(abData[nPos] - 128) * 256;
@@ -97,7 +105,7 @@ public static class NativeWave
 			return;
 		}
 		byte[]	abData = GetData(cWave);
-		int		nPos = (int)nFrame * cWave->nBlockAlign + (nChannel - 1) * cWave->wBitsPerSample / 8;
+		int		nPos = GetPos(cWave,(int)nFrame,nChannel);
 
 		nValue = Math.Max(-32768,Math.Min(32767,nValue));
 		if (cWave->wBitsPerSample == 8){
