@@ -71,6 +71,13 @@ public class MainTests : IDisposable
 			Assert.Equal(new object[] { "drum" }, Ui.Get<ListBox>(f, "lstSound").Items.Cast<object>());
 			Ui.Get<ListBox>(f, "lstSound").SelectedIndex = 0;
 			Assert.Equal(new object[] { "矩形波" }, Ui.Get<ListBox>(f, "lstOSC").Items.Cast<object>());
+			Ui.Get<ListBox>(f, "lstOSC").SelectedIndex = 0;
+			Ui.Call(f, "btnDelOSC_Click");
+			Assert.Empty(Ui.Get<ListBox>(f, "lstOSC").Items);
+			Ui.Call(f, "btnDelSound_Click");
+			Assert.Empty(Ui.Get<ListBox>(f, "lstSound").Items);
+			Assert.Empty(Ui.Get<ListBox>(f, "lstOSC").Items);
+			Assert.Equal("", Ui.Get<TextBox>(f, "txtSndName").Text);
 		}
 	}
 }

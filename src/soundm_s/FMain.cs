@@ -261,6 +261,7 @@ namespace soundm_s
 			{
 				m_cDSounds.DeleteSound( lstSound.SelectedIndex );
 				m_cDSounds.DrawList( lstSound );
+				lstSound_SelectedIndexChanged( sender,e );
 			}
 		}
 
