@@ -73,13 +73,15 @@ public class CDSounds
 
 		StreamReader	sr = File.OpenText(@".\soundm.dat");
 		// Loaded sounds are appended to those already present; a short or malformed file makes
-		// int.Parse or short.Parse throw.
-		nCount = int.Parse(sr.ReadLine());
-		for (i = 0 ; i < nCount ; i++){
-			nIndex = m_acDSound.Add(new CDSound());
-			((CDSound)m_acDSound[nIndex]).Load(sr);
+		// int.Parse or short.Parse throw, and the file is closed all the same.
+		try{
+			nCount = int.Parse(sr.ReadLine());
+			for (i = 0 ; i < nCount ; i++){
+				nIndex = m_acDSound.Add(new CDSound());
+				((CDSound)m_acDSound[nIndex]).Load(sr);
+			}
+		}finally{
+			sr.Close();
 		}
-
-		sr.Close();
 	}
 }

@@ -84,6 +84,8 @@ namespace soundm_s
 				{
 					components.Dispose();
 				}
+				// The save form is kept for the editor's life and goes with it.
+				m_FSave.Dispose();
             }
             base.Dispose(disposing);
 		}
@@ -1316,10 +1318,11 @@ namespace soundm_s
 				// 再生中かどうか判断するのに必要
 				if ( m_cDSound.m_cWave->Playing > 0 )
 				{
-					// The header is unprepared, then the device reset and closed, and Playing
-					// cleared to 0 so a second stop or a late stop message skips this block.
-					Win32.waveOutUnprepareHeader( m_cDSound.m_cWave->m_hWaveOutFirst,ref m_cDSound.m_cWave->WaveHdrFirst,sizeof(WAVEHDR) );
+					// The device is reset, which returns the queued header, then the header is
+					// unprepared and the device closed, and Playing cleared to 0 so a second stop
+					// or a late stop message skips this block.
 					Win32.waveOutReset( m_cDSound.m_cWave->m_hWaveOutFirst );
+					Win32.waveOutUnprepareHeader( m_cDSound.m_cWave->m_hWaveOutFirst,ref m_cDSound.m_cWave->WaveHdrFirst,sizeof(WAVEHDR) );
 					Win32.waveOutClose( m_cDSound.m_cWave->m_hWaveOutFirst );
 
 					m_cDSound.m_cWave->Playing = 0;

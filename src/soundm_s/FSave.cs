@@ -279,10 +279,11 @@ public class FSave : Form
     {
         dlgSave.Filter = "非圧縮PCMファイル(*.wav)|*.wav";
         dlgSave.Title = "書き出しファイル名";
-        // The dialog result is ignored; after Cancel, FileName keeps its earlier value, which may
-        // be empty.
-        dlgSave.ShowDialog();
-        txtFileName.Text = dlgSave.FileName;
+        // Only a name chosen with OK replaces the typed one; Cancel leaves it as it was.
+        if (dlgSave.ShowDialog() == DialogResult.OK)
+        {
+            txtFileName.Text = dlgSave.FileName;
+        }
     }
 
     private unsafe void btnSave_Click(object sender, EventArgs e)
@@ -410,18 +411,27 @@ public class FSave : Form
                 }
 
                 // The name is passed as an ANSI string, so characters outside the system code page
-                // are lost. The HGlobal block is never freed here.
+                // are lost. The HGlobal block is freed once the file is written.
                 IntPtr intPtr = Marshal.StringToHGlobalAnsi(txtFileName.Text);
                 NativeWave.Write(m_cWave2, (sbyte*)(void*)intPtr);
+                Marshal.FreeHGlobal(intPtr);
                 MessageBox.Show("書き出し処理が完了しました。", "サウンドの書き出し", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
         }
     }
 
-    protected override void Dispose(bool disposing)
+    protected override unsafe void Dispose(bool disposing)
     {
         if (disposing)
         {
+            // The wave block and the buffer of the last export go with the form.
+            if (m_cWave2 != null)
+            {
+                NativeWave.Free((uint)(*(int*)((nint)m_cWave2 + 20)));
+                Marshal.FreeHGlobal((IntPtr)m_cWave2);
+                m_cWave2 = null;
+            }
+
             try
             {
                 DisposeComponents();
