@@ -116,11 +116,11 @@ public class CDOSC
 		}
 
 		// lpWave starts at 0 so ClearSound will not free a handle that was never allocated.
-		m_cWave = (CWave *)NativeWave.New(68);
+		m_cWave = (CWave *)NativeWave.New(sizeof(CWave));
 		if (m_cWave != null){
 			m_cWave->lpWave = 0;
 		}
-		m_cWave2 = (CWave *)NativeWave.New(68);
+		m_cWave2 = (CWave *)NativeWave.New(sizeof(CWave));
 		if (m_cWave2 != null){
 			m_cWave2->lpWave = 0;
 		}

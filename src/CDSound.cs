@@ -19,7 +19,7 @@ public class CDSound
 		m_acDOSC = new ArrayList();
 		m_anCboID = new ArrayList();
 
-		m_cWave = (CWave *)NativeWave.New(68);
+		m_cWave = (CWave *)NativeWave.New(sizeof(CWave));
 		if (m_cWave != null){
 			m_cWave->lpWave = 0;
 		}

@@ -1,9 +1,9 @@
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// The native wave block, 68 bytes, allocated by NativeWave.New(68): a PCM WAVEFORMATEX at
-/// offset 0, the sample data handle at 20 and its byte count at 24 (FSave reads these by offset),
-/// then the playing state, the waveOut handle and its header.
+/// The native wave block, 68 bytes, allocated by NativeWave.New(sizeof(CWave)): a PCM WAVEFORMATEX
+/// at offset 0, the sample data handle at 20 and its byte count at 24, then the playing state, the
+/// waveOut handle and its header.
 /// </summary>
 [StructLayout(LayoutKind.Sequential)]
 public struct CWave

@@ -16,9 +16,9 @@ public static class NativeWave
 	/// <summary>
 	/// A zeroed native block of nSize bytes.
 	/// </summary>
-	public static unsafe void * New(uint nSize)
+	public static unsafe void * New(int nSize)
 	{
-		IntPtr	p = Marshal.AllocHGlobal((int)nSize);
+		IntPtr	p = Marshal.AllocHGlobal(nSize);
 
 		for (int i = 0 ; i < nSize ; i++){
 			((byte *)p)[i] = 0;

@@ -32,15 +32,13 @@ public class FSave : Form
     public unsafe FSave()
     {
         InitializeComponent();
-        // The 68 bytes are the buffer for the CWave block; offset 20 holds a buffer handle that
-        // must start at zero, because close and save free it whenever it is nonzero.
-        CWave* wave = (CWave*)NativeWave.New(68u);
-        if (wave != null)
+        // lpWave, the sample data handle, must start at zero, because close and save free it
+        // whenever it is nonzero.
+        m_cWave2 = (CWave*)NativeWave.New(sizeof(CWave));
+        if (m_cWave2 != null)
         {
-            *(int*)((nint)wave + 20) = 0;
+            m_cWave2->lpWave = 0;
         }
-
-        m_cWave2 = wave;
     }
 
     private void DisposeComponents()
@@ -262,14 +260,13 @@ public class FSave : Form
 
     private unsafe void btnClose_Click(object sender, EventArgs e)
     {
-        CWave* wave = m_cWave2;
         // Releases the buffer from the last export, then zeroes the field so a later close or save
         // does not free it a second time.
-        uint buffer = (uint)(*(int*)((nint)wave + 20));
+        uint buffer = m_cWave2->lpWave;
         if (buffer != 0)
         {
             NativeWave.Free(buffer);
-            *(int*)((nint)wave + 20) = 0;
+            m_cWave2->lpWave = 0;
         }
 
         Close();
@@ -333,14 +330,13 @@ public class FSave : Form
                     channels = 2;
                 }
 
-                CWave* ptr = m_cWave2;
                 // The previous export's buffer is freed before Format formats the block again, so
                 // repeated exports do not hold on to old data.
-                uint buffer = (uint)(*(int*)((nint)ptr + 20));
+                uint buffer = m_cWave2->lpWave;
                 if (buffer != 0)
                 {
                     NativeWave.Free(buffer);
-                    *(int*)((nint)ptr + 20) = 0;
+                    m_cWave2->lpWave = 0;
                 }
 
                 NativeWave.Format(m_cWave2, (uint)samplesPerSec, (ushort)bitsPerSample, (ushort)channels);
@@ -348,13 +344,12 @@ public class FSave : Form
                 {
                     case 44100:
                     {
-                        CWave* source = m_cWave;
-                        // Frame count is the source byte count at offset 24 divided by the ushort
-                        // at offset 12; e.g. 1,764,000 bytes / 4 = 441,000 frames. A zero value at
-                        // offset 12 throws DivideByZeroException.
-                        NativeWave.Alloc(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)));
+                        // Frame count is the source byte count divided by its block align; e.g.
+                        // 1,764,000 bytes / 4 = 441,000 frames. A zero block align throws
+                        // DivideByZeroException.
+                        NativeWave.Alloc(m_cWave2, (int)(m_cWave->dwDataSize / m_cWave->nBlockAlign));
                         int index = 0;
-                        while (index < (int)((uint)(*(int*)((nint)m_cWave + 24)) / *(ushort*)((nint)m_cWave + 12)))
+                        while (index < (int)(m_cWave->dwDataSize / m_cWave->nBlockAlign))
                         {
                             // Both channels 1 and 2 are copied even when mono was chosen, so the
                             // channel argument must be valid for the source and destination
@@ -368,14 +363,13 @@ public class FSave : Form
                     }
                     case 22050:
                     {
-                        CWave* source = m_cWave;
                         // Keeping every second frame halves the frame count; e.g. 441,000 source
                         // frames give 220,500 at 22050 Hz. No filtering is applied before dropping
                         // frames.
-                        NativeWave.Alloc(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)) / 2);
+                        NativeWave.Alloc(m_cWave2, (int)(m_cWave->dwDataSize / m_cWave->nBlockAlign) / 2);
                         int index = 0;
                         int sourceIndex = 0;
-                        while (index < (int)((uint)(*(int*)((nint)m_cWave + 24)) / *(ushort*)((nint)m_cWave + 12)) / 2)
+                        while (index < (int)(m_cWave->dwDataSize / m_cWave->nBlockAlign) / 2)
                         {
                             NativeWave.SetSample(m_cWave2, (uint)index, NativeWave.GetSample(m_cWave, sourceIndex, 1), 1);
                             NativeWave.SetSample(m_cWave2, (uint)index, NativeWave.GetSample(m_cWave, sourceIndex, 2), 2);
@@ -392,13 +386,12 @@ public class FSave : Form
                     // four.
                     default:
                     {
-                        CWave* source = m_cWave;
                         // Integer division drops up to three trailing frames; e.g. 441,003 frames
                         // give 110,750 output frames.
-                        NativeWave.Alloc(m_cWave2, (int)((uint)(*(int*)((nint)source + 24)) / *(ushort*)((nint)source + 12)) / 4);
+                        NativeWave.Alloc(m_cWave2, (int)(m_cWave->dwDataSize / m_cWave->nBlockAlign) / 4);
                         int index = 0;
                         int sourceIndex = 0;
-                        while (index < (int)((uint)(*(int*)((nint)m_cWave + 24)) / *(ushort*)((nint)m_cWave + 12)) / 4)
+                        while (index < (int)(m_cWave->dwDataSize / m_cWave->nBlockAlign) / 4)
                         {
                             NativeWave.SetSample(m_cWave2, (uint)index, NativeWave.GetSample(m_cWave, sourceIndex, 1), 1);
                             NativeWave.SetSample(m_cWave2, (uint)index, NativeWave.GetSample(m_cWave, sourceIndex, 2), 2);
@@ -427,7 +420,7 @@ public class FSave : Form
             // The wave block and the buffer of the last export go with the form.
             if (m_cWave2 != null)
             {
-                NativeWave.Free((uint)(*(int*)((nint)m_cWave2 + 20)));
+                NativeWave.Free(m_cWave2->lpWave);
                 Marshal.FreeHGlobal((IntPtr)m_cWave2);
                 m_cWave2 = null;
             }
