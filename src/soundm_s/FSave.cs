@@ -43,10 +43,9 @@ public class FSave : Form
 
     private void DisposeComponents()
     {
-        System.ComponentModel.Container container = components;
-        if (container != null)
+        if (components != null)
         {
-            ((IDisposable)container).Dispose();
+            components.Dispose();
         }
     }
 
@@ -75,152 +74,120 @@ public class FSave : Form
         grpSamplesPerSec.Controls.Add(radSPS44100);
         grpSamplesPerSec.Controls.Add(radSPS22050);
         grpSamplesPerSec.Controls.Add(radSPS11025);
-        Point location = new Point(12, 12);
-        grpSamplesPerSec.Location = location;
+        grpSamplesPerSec.Location = new Point(12, 12);
         grpSamplesPerSec.Name = "grpSamplesPerSec";
-        Size size = new Size(139, 91);
-        grpSamplesPerSec.Size = size;
+        grpSamplesPerSec.Size = new Size(139, 91);
         grpSamplesPerSec.TabIndex = 0;
         grpSamplesPerSec.TabStop = false;
         grpSamplesPerSec.Text = "サンプリング周波数";
         radSPS44100.AutoSize = true;
-        Point location2 = new Point(6, 62);
-        radSPS44100.Location = location2;
+        radSPS44100.Location = new Point(6, 62);
         radSPS44100.Name = "radSPS44100";
-        Size size2 = new Size(66, 16);
-        radSPS44100.Size = size2;
+        radSPS44100.Size = new Size(66, 16);
         radSPS44100.TabIndex = 2;
         radSPS44100.TabStop = true;
         radSPS44100.Text = "44100Hz";
         radSPS44100.UseVisualStyleBackColor = true;
         radSPS22050.AutoSize = true;
-        Point location3 = new Point(6, 40);
-        radSPS22050.Location = location3;
+        radSPS22050.Location = new Point(6, 40);
         radSPS22050.Name = "radSPS22050";
-        Size size3 = new Size(66, 16);
-        radSPS22050.Size = size3;
+        radSPS22050.Size = new Size(66, 16);
         radSPS22050.TabIndex = 1;
         radSPS22050.TabStop = true;
         radSPS22050.Text = "22050Hz";
         radSPS22050.UseVisualStyleBackColor = true;
         radSPS11025.AutoSize = true;
-        Point location4 = new Point(6, 18);
-        radSPS11025.Location = location4;
+        radSPS11025.Location = new Point(6, 18);
         radSPS11025.Name = "radSPS11025";
-        Size size4 = new Size(66, 16);
-        radSPS11025.Size = size4;
+        radSPS11025.Size = new Size(66, 16);
         radSPS11025.TabIndex = 0;
         radSPS11025.TabStop = true;
         radSPS11025.Text = "11025Hz";
         radSPS11025.UseVisualStyleBackColor = true;
         grpBitsPerSample.Controls.Add(radBPS16Bit);
         grpBitsPerSample.Controls.Add(radBPS8Bit);
-        Point location5 = new Point(157, 12);
-        grpBitsPerSample.Location = location5;
+        grpBitsPerSample.Location = new Point(157, 12);
         grpBitsPerSample.Name = "grpBitsPerSample";
-        Size size5 = new Size(82, 91);
-        grpBitsPerSample.Size = size5;
+        grpBitsPerSample.Size = new Size(82, 91);
         grpBitsPerSample.TabIndex = 1;
         grpBitsPerSample.TabStop = false;
         grpBitsPerSample.Text = "ビット数";
         radBPS16Bit.AutoSize = true;
-        Point location6 = new Point(7, 40);
-        radBPS16Bit.Location = location6;
+        radBPS16Bit.Location = new Point(7, 40);
         radBPS16Bit.Name = "radBPS16Bit";
-        Size size6 = new Size(50, 16);
-        radBPS16Bit.Size = size6;
+        radBPS16Bit.Size = new Size(50, 16);
         radBPS16Bit.TabIndex = 1;
         radBPS16Bit.TabStop = true;
         radBPS16Bit.Text = "16Bit";
         radBPS16Bit.UseVisualStyleBackColor = true;
         radBPS8Bit.AutoSize = true;
-        Point location7 = new Point(7, 18);
-        radBPS8Bit.Location = location7;
+        radBPS8Bit.Location = new Point(7, 18);
         radBPS8Bit.Name = "radBPS8Bit";
-        Size size7 = new Size(44, 16);
-        radBPS8Bit.Size = size7;
+        radBPS8Bit.Size = new Size(44, 16);
         radBPS8Bit.TabIndex = 0;
         radBPS8Bit.TabStop = true;
         radBPS8Bit.Text = "8Bit";
         radBPS8Bit.UseVisualStyleBackColor = true;
         grpChannels.Controls.Add(radC2Ch);
         grpChannels.Controls.Add(radC1Ch);
-        Point location8 = new Point(246, 13);
-        grpChannels.Location = location8;
+        grpChannels.Location = new Point(246, 13);
         grpChannels.Name = "grpChannels";
-        Size size8 = new Size(116, 90);
-        grpChannels.Size = size8;
+        grpChannels.Size = new Size(116, 90);
         grpChannels.TabIndex = 2;
         grpChannels.TabStop = false;
         grpChannels.Text = "チャンネル数";
         radC2Ch.AutoSize = true;
-        Point location9 = new Point(6, 39);
-        radC2Ch.Location = location9;
+        radC2Ch.Location = new Point(6, 39);
         radC2Ch.Name = "radC2Ch";
-        Size size9 = new Size(89, 16);
-        radC2Ch.Size = size9;
+        radC2Ch.Size = new Size(89, 16);
         radC2Ch.TabIndex = 1;
         radC2Ch.TabStop = true;
         radC2Ch.Text = "2ch (ステレオ)";
         radC2Ch.UseVisualStyleBackColor = true;
         radC1Ch.AutoSize = true;
-        Point location10 = new Point(6, 18);
-        radC1Ch.Location = location10;
+        radC1Ch.Location = new Point(6, 18);
         radC1Ch.Name = "radC1Ch";
-        Size size10 = new Size(88, 16);
-        radC1Ch.Size = size10;
+        radC1Ch.Size = new Size(88, 16);
         radC1Ch.TabIndex = 0;
         radC1Ch.TabStop = true;
         radC1Ch.Text = "1ch (モノラル)";
         radC1Ch.UseVisualStyleBackColor = true;
-        Point location11 = new Point(12, 121);
-        txtFileName.Location = location11;
+        txtFileName.Location = new Point(12, 121);
         txtFileName.Name = "txtFileName";
-        Size size11 = new Size(350, 19);
-        txtFileName.Size = size11;
+        txtFileName.Size = new Size(350, 19);
         txtFileName.TabIndex = 3;
-        Point location12 = new Point(368, 119);
-        btnBrowse.Location = location12;
+        btnBrowse.Location = new Point(368, 119);
         btnBrowse.Name = "btnBrowse";
-        Size size12 = new Size(75, 23);
-        btnBrowse.Size = size12;
+        btnBrowse.Size = new Size(75, 23);
         btnBrowse.TabIndex = 4;
         btnBrowse.Text = "参照(&B)";
         btnBrowse.UseVisualStyleBackColor = true;
         btnBrowse.Click += btnBrowse_Click;
         btnSave.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
-        Point location13 = new Point(12, 156);
-        btnSave.Location = location13;
+        btnSave.Location = new Point(12, 156);
         btnSave.Name = "btnSave";
-        Size size13 = new Size(75, 23);
-        btnSave.Size = size13;
+        btnSave.Size = new Size(75, 23);
         btnSave.TabIndex = 5;
         btnSave.Text = "書き出し(&E)";
         btnSave.UseVisualStyleBackColor = true;
         btnSave.Click += btnSave_Click;
         btnClose.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
-        Point location14 = new Point(368, 156);
-        btnClose.Location = location14;
+        btnClose.Location = new Point(368, 156);
         btnClose.Name = "btnClose";
-        Size size14 = new Size(75, 23);
-        btnClose.Size = size14;
+        btnClose.Size = new Size(75, 23);
         btnClose.TabIndex = 6;
         btnClose.Text = "閉じる(&X)";
         btnClose.UseVisualStyleBackColor = true;
         btnClose.Click += btnClose_Click;
         label1.AutoSize = true;
-        Point location15 = new Point(12, 106);
-        label1.Location = location15;
+        label1.Location = new Point(12, 106);
         label1.Name = "label1";
-        Size size15 = new Size(51, 12);
-        label1.Size = size15;
+        label1.Size = new Size(51, 12);
         label1.TabIndex = 7;
         label1.Text = "ファイル名";
-        SizeF autoScaleDimensions = new SizeF(6f, 12f);
-        this.AutoScaleDimensions = autoScaleDimensions;
+        AutoScaleDimensions = new SizeF(6f, 12f);
         AutoScaleMode = AutoScaleMode.Font;
-        Size clientSize = new Size(451, 191);
-        ClientSize = clientSize;
+        ClientSize = new Size(451, 191);
         Controls.Add(label1);
         Controls.Add(btnClose);
         Controls.Add(btnSave);
@@ -294,7 +261,7 @@ public class FSave : Form
         else
         {
             // A blank or whitespace-only name makes the click do nothing, with no message.
-            if (!(txtFileName.Text.Trim() == ""))
+            if (txtFileName.Text.Trim() != "")
             {
                 int samplesPerSec = 0;
                 if (radSPS11025.Checked)
@@ -406,7 +373,7 @@ public class FSave : Form
                 // The name is passed as an ANSI string, so characters outside the system code page
                 // are lost. The HGlobal block is freed once the file is written.
                 IntPtr intPtr = Marshal.StringToHGlobalAnsi(txtFileName.Text);
-                NativeWave.Write(m_cWave2, (sbyte*)(void*)intPtr);
+                NativeWave.Write(m_cWave2, (sbyte*)intPtr);
                 Marshal.FreeHGlobal(intPtr);
                 MessageBox.Show("書き出し処理が完了しました。", "サウンドの書き出し", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
