@@ -872,31 +872,20 @@ namespace soundm_s
 		//
 		private void DrawAllOSCParam()
 		{
-			int nTemp;
-
-			nTemp = m_cDOSC.m_nFreq;
-			txtFreq.Text = nTemp.ToString();
-			nTemp = m_cDOSC.m_nVolume;
-			txtVolume.Text = nTemp.ToString();
-			nTemp = m_cDOSC.m_nLength;
-			txtLength.Text = nTemp.ToString();
-			nTemp = m_cDOSC.m_nStart;
-			txtStart.Text = nTemp.ToString();
+			txtFreq.Text = m_cDOSC.m_nFreq.ToString();
+			txtVolume.Text = m_cDOSC.m_nVolume.ToString();
+			txtLength.Text = m_cDOSC.m_nLength.ToString();
+			txtStart.Text = m_cDOSC.m_nStart.ToString();
 
 			// m_nPitchWidth indexes the seven pitch-width entries, so the items must be added
 			// before this runs; a value outside 0 to 6 throws here.
 			cboPitchWidth.SelectedIndex = m_cDOSC.m_nPitchWidth;
 
-			nTemp = m_cDOSC.m_nPWidth;
-			txtPWidth.Text = nTemp.ToString();
-			nTemp = m_cDOSC.m_nPWMDepth;
-			txtPWMDepth.Text = nTemp.ToString();
-			nTemp = m_cDOSC.m_nPWMSpeed;
-			txtPWMSpeed.Text = nTemp.ToString();
-			nTemp = m_cDOSC.m_nMaxPW;
-			txtMaxPW.Text = nTemp.ToString();
-			nTemp = m_cDOSC.m_nMinPW;
-			txtMinPW.Text = nTemp.ToString();
+			txtPWidth.Text = m_cDOSC.m_nPWidth.ToString();
+			txtPWMDepth.Text = m_cDOSC.m_nPWMDepth.ToString();
+			txtPWMSpeed.Text = m_cDOSC.m_nPWMSpeed.ToString();
+			txtMaxPW.Text = m_cDOSC.m_nMaxPW.ToString();
+			txtMinPW.Text = m_cDOSC.m_nMinPW.ToString();
 		}
 
 		/// <summary>
@@ -1290,16 +1279,13 @@ namespace soundm_s
 			//
 			unsafe
 			{
-				IntPtr pHandle;
-
 				// まず音を作る
 				m_cDSound.MakeSound();
 
 				// 作った音を再生して辻褄が合えば先に進む。
-				pHandle = this.Handle;
 				// The window handle is passed to Play as a 32-bit int; Stop is enabled only when
 				// Play returns true, so a failed start leaves the Play button usable.
-				if ( m_cDSound.m_cWave->Play(pHandle.ToInt32()) )
+				if ( m_cDSound.m_cWave->Play(this.Handle.ToInt32()) )
 				{
 					btnStop.Enabled = true;
 					btnPlay.Enabled = false;
@@ -1339,15 +1325,13 @@ namespace soundm_s
 		{
 			unsafe
 			{
-				const int WM_USER_STOP = 957;
-
 				// The base handler runs first so every message gets default processing; only the
-				// custom stop message (957) then also closes the wave-out device, mirroring the
-				// Stop button.
+				// device's done message (MM_WOM_DONE) then also closes the wave-out device,
+				// mirroring the Stop button.
 				base.WndProc(ref m);
 
 				// ストップメッセージを飛ばす。
-				if ( m.Msg == WM_USER_STOP )
+				if ( m.Msg == Win32.MM_WOM_DONE )
 				{
 					// 再生中かどうか判断するのに必要
 					if ( m_cDSound.m_cWave->Playing > 0 )
