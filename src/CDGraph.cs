@@ -23,23 +23,21 @@ public class CDGraph
 
 	public void DrawGraph(Graphics g)
 	{
-		int	nRYMin,nRYMax;
+		int	nLineValue;
 		int	nYPos;
 		int	t,i;
 
 		g.FillRectangle(Brushes.DarkBlue,0,0,480,200);
 
-		nRYMin = m_nMin;
-		nRYMax = m_nMax;
-		while (nRYMin < nRYMax){
+		nLineValue = m_nMin;
+		while (nLineValue < m_nMax){
 			// Maps a grid value to a pixel row, so m_nMin lands at y=200 and m_nMax at y=0; m_nMax
 			// must exceed m_nMin or this divides by zero.
-			nYPos = (m_nMin - nRYMin) * 200 / (nRYMax - m_nMin) + 200;
+			nYPos = (m_nMin - nLineValue) * 200 / (m_nMax - m_nMin) + 200;
 			using (Pen pen = new Pen(Color.Blue)){
 				g.DrawLine(pen,0,nYPos,480,nYPos);
 			}
-			nRYMin += m_nLineIntervalY;
-			nRYMax = m_nMax;
+			nLineValue += m_nLineIntervalY;
 		}
 
 		t = 0;
@@ -52,12 +50,10 @@ public class CDGraph
 			t += m_nLineIntervalX;
 		} while (t < 480);
 		// zero line
-		nRYMin = m_nMin;
-		if (nRYMin < 0){
-			nRYMax = m_nMax;
-			if (0 < nRYMax){
+		if (m_nMin < 0){
+			if (0 < m_nMax){
 				// With min -100 and max 100 this gives -100*200/200+200 = 100, the middle row.
-				nYPos = nRYMin * 200 / (nRYMax-nRYMin) + 200;
+				nYPos = m_nMin * 200 / (m_nMax - m_nMin) + 200;
 				using (Pen pen = new Pen(Color.Cyan)){
 					g.DrawLine(pen,0,nYPos,480,nYPos);
 				}
@@ -70,14 +66,11 @@ public class CDGraph
 
 		int		nPrevTime = -1;
 		int		nPrevYPos = -1;
-		int		nYDetail;
 
 		for (i = 0 ; i < 480 ; i++){
-			nYDetail = m_nMin;
-			nRYMax = m_nMax;
 			// Same mapping as the grid lines; a value outside min..max lands outside the 0..200
 			// band.
-			nYPos = ((nYDetail - m_anValues[i]) * 200) / (nRYMax-nYDetail) + 200;
+			nYPos = ((m_nMin - m_anValues[i]) * 200) / (m_nMax - m_nMin) + 200;
 			if (i == 0)	{
 				using (Pen pen = new Pen(Color.Yellow)){
 					g.DrawLine(pen,0,nYPos,0,nYPos);
@@ -109,9 +102,6 @@ public class CDGraph
 	{
 		int		i;
 		int		nGraphValue;
-		int		nPYValue;
-		int		nPXValue;
-		int		nYDetail;
 
 		// Columns outside 0..479 are ignored, but the button state below is still recorded.
 		if ((bMouseButton) && (0 <= X) && (X <= 479)) {
@@ -121,10 +111,9 @@ public class CDGraph
 				Y = 200;
 			}
 
-			nYDetail = m_nMin;
 			// Inverse of the drawing map: y=200 gives m_nMin, y=0 gives m_nMax; with 0..100, y=50
 			// gives 75.
-			nGraphValue = (m_nMax - nYDetail)* (200 - Y)/ 200 + nYDetail;
+			nGraphValue = (m_nMax - m_nMin) * (200 - Y) / 200 + m_nMin;
 
 			// On a fresh press there is no earlier point, so the segment starts and ends at this
 			// one.
@@ -133,20 +122,15 @@ public class CDGraph
 				m_nPrevV = nGraphValue;
 			}
 
-			nPXValue = m_nPrevT;
-			if (nPXValue < X) {
-				for (i = nPXValue ; i <= X; i++){
-					nPXValue = m_nPrevT;
-					nPYValue = m_nPrevV;
+			if (m_nPrevT < X) {
+				for (i = m_nPrevT ; i <= X; i++){
 					// Linear interpolation from the previous point; with 10 at column 0 and 30 at
 					// column 4, column 2 gets 20.
-					m_anValues[i] = (short)((nGraphValue - nPYValue) * (i - nPXValue) / (X - nPXValue) + nPYValue);
+					m_anValues[i] = (short)((nGraphValue - m_nPrevV) * (i - m_nPrevT) / (X - m_nPrevT) + m_nPrevV);
 				}
-			}else if (nPXValue > X) {
-				for (i = nPXValue ; i >= X; i--){
-					nPYValue = m_nPrevV;
-					nPXValue = m_nPrevT;
-					m_anValues[i] = (short)((nGraphValue - nPYValue) * (nPXValue - i) / (nPXValue - X) + nPYValue);
+			}else if (m_nPrevT > X) {
+				for (i = m_nPrevT ; i >= X; i--){
+					m_anValues[i] = (short)((nGraphValue - m_nPrevV) * (m_nPrevT - i) / (m_nPrevT - X) + m_nPrevV);
 				}
 			}else{
 				m_anValues[X] = (short)nGraphValue;

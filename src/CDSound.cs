@@ -63,13 +63,13 @@ public class CDSound
 	{
 		int		i;
 		int		nMax;
-		int		nDetail;
+		int		nID;
 
 		nMax = 0;
 		for (i = 0 ; i < m_acDOSC.Count ; i++){
-			nDetail = ((CDOSC)m_acDOSC[i]).m_nID;
-			if (nMax < nDetail){
-				nMax = nDetail;
+			nID = ((CDOSC)m_acDOSC[i]).m_nID;
+			if (nMax < nID){
+				nMax = nID;
 			}
 		}
 
